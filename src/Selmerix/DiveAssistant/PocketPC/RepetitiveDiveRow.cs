@@ -1,0 +1,26 @@
+namespace Selmerix.DiveAssistant.PocketPC
+{
+    /// <summary>
+    /// Row heading. Both Pos and Value must be numeric text when saved.
+    /// </summary>
+    public class RepetitiveDiveRow
+    {
+        private string m_pos;
+        private string m_value;
+
+        public RepetitiveDiveRow()
+        { }
+
+        public string Pos
+        {
+            get { return m_pos; }
+            set { m_pos = value; }
+        }
+
+        public string Value
+        {
+            get { return m_value; }
+            set { m_value = value; }
+        }
+    }
+}
