@@ -14,6 +14,13 @@ namespace Selmerix.DiveTables.PocketPC
 		[MTAThread]
 		static void Main()
 		{
+			// tables.sdf lives beside the program; the first start creates it with its tables.
+			string folder = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+			bool newDatabase = !System.IO.File.Exists(System.IO.Path.Combine(folder, "tables.sdf"));
+			PPCTableConnection.tableConnection = folder;
+			if (newDatabase)
+				PPCTableConnection.SetupDatabase();
+
 			Application.Run(new FormMain());
 		}
 
