@@ -119,13 +119,10 @@ public class FormAbout : System.Windows.Forms.Form
     }
     #endregion
 
-    private FormMain formMain;
-
     public FormAbout(FormMain formMain)
     {
         InitializeComponent();
 
-        this.formMain = formMain;
         labelVersion.Text = "Version " + Program.Version;
         ShowRegistration();
     }
