@@ -127,6 +127,16 @@ namespace C1.Win.C1FlexGrid
             BackgroundColor = m_styles.EmptyArea.BackColor;
             base.OnPaint(e);
         }
+
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            base.OnCellPainting(e);
+            if (e.ColumnIndex == -1 && e.RowIndex >= 0 && !e.Handled)
+            {
+                e.Paint(e.CellBounds, e.PaintParts & ~DataGridViewPaintParts.ContentBackground);
+                e.Handled = true;
+            }
+        }
     }
 
     public class Column
