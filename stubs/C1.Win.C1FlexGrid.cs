@@ -128,10 +128,11 @@ namespace C1.Win.C1FlexGrid
             base.OnPaint(e);
         }
 
+        // The fixed column shows its captions only, without DataGridView's current-row arrow.
         protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
         {
             base.OnCellPainting(e);
-            if (e.ColumnIndex == -1 && e.RowIndex >= 0 && !e.Handled)
+            if (e.ColumnIndex == -1 && e.RowIndex >= 0)
             {
                 e.Paint(e.CellBounds, e.PaintParts & ~DataGridViewPaintParts.ContentBackground);
                 e.Handled = true;
