@@ -200,7 +200,7 @@ namespace Selmerix.DiveTables.PocketPC
             foreach (DecoRow row in DecoRowList)
             {
               sql = "INSERT INTO decoRow_tab VALUES(" + tableId + ", " + SqlNumber(row.Depth) 
-                        + ", " + SqlNumber(row.Pos) + ", " + SqlNumber(row.Value) +", '"+SqlText(row.RepetitiveGroup)+"')";       
+                        + ", " + SqlNumber(row.Pos) + ", '" + SqlText(row.Value) +"', '"+SqlText(row.RepetitiveGroup)+"')";       
 
               PPCTableConnection.RunStatement(sql);
             }

@@ -216,9 +216,7 @@ namespace Selmerix.DiveTables.PocketPC
             string sql;
             foreach (RepetitiveDiveRow repDiveRow in RepetitiveDiveRowList)
             {
-              // Unlike a column, a row's Value is inserted unquoted, so it must be numeric text as
-              // well.
-              sql = "INSERT INTO RDRow_tab VALUES(" + tableId + ", " + SqlNumber(repDiveRow.Pos) + ", " + SqlNumber(repDiveRow.Value) + ")";
+              sql = "INSERT INTO RDRow_tab VALUES(" + tableId + ", " + SqlNumber(repDiveRow.Pos) + ", '" + SqlText(repDiveRow.Value) + "')";
               PPCTableConnection.RunStatement(sql);
             }
          }

@@ -46,27 +46,33 @@ namespace DiveTables.Tests
             }
         }
 
-        [Fact]
-        public void RepetitiveTabShowsTimes()
+        [Theory]
+        [InlineData("12")]
+        [InlineData("12 m")]
+        public void RepetitiveTabShowsTimes(string rowValue)
         {
-            using (FormMain form = ShowSample(true))
+            SaveCurrent(Edit(File("Sample Air Table", true), "//table[name='Repetitive Dive Table']/rows/row[2]/value", rowValue), 1);
+            using (FormMain form = Show())
             {
                 C1FlexGrid grid = ShowTab(form, 2, "c1FlexGridRD");
-                Assert.Equal("12", grid.Rows[2].Caption);
+                Assert.Equal(rowValue, grid.Rows[2].Caption);
                 Assert.Equal("20", grid[1, 2]);
                 Assert.Equal("9", grid[2, 1]);
             }
         }
 
-        [Fact]
-        public void DecoTabFillsGridForChosenDepth()
+        [Theory]
+        [InlineData("70")]
+        [InlineData("70 min")]
+        public void DecoTabFillsGridForChosenDepth(string rowValue)
         {
-            using (FormMain form = ShowSample(true))
+            SaveCurrent(Edit(File("Sample Air Table", true), "//part[depth=18]/rows/row[2]/value", rowValue), 1);
+            using (FormMain form = Show())
             {
                 C1FlexGrid grid = ShowTab(form, 3, "c1FlexGridDeco");
                 ComboBox depths = Find<ComboBox>(form, "comboBoxDepth");
                 Assert.Equal(2, depths.Items.Count);
-                Assert.Equal("70", grid.Rows[2].Caption);
+                Assert.Equal(rowValue, grid.Rows[2].Caption);
                 Assert.Equal("8", grid[2, 1]);
                 Assert.Equal("J", grid[2, 2]);
 

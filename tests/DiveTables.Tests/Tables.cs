@@ -36,6 +36,16 @@ namespace DiveTables.Tests
             return file;
         }
 
+        // Sets the text of the node that xpath finds in the file.
+        public static string Edit(string file, string xpath, string value)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(file);
+            doc.SelectSingleNode(xpath).InnerText = value;
+            doc.Save(file);
+            return file;
+        }
+
         public static void SaveCurrent(string file, int tableId)
         {
             DiveTable diveTable = new DiveTable();
