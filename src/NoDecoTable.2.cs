@@ -104,12 +104,12 @@ namespace Selmerix.DiveTables.PocketPC
 
 
                 // Pressure group and time are quoted text here. Depth is a double and goes in
-                // through its default string form.
+                // through its invariant string form, so its decimal separator is always '.'.
                 sql = "INSERT INTO noDeco_tab VALUES(" 
 			+ tableId + ", " 
 			+ noDeco.Row + ", " 
 			+ noDeco.Column + ", " 
-			+ noDeco.Depth + ", '"
+			+ noDeco.Depth.ToString(CultureInfo.InvariantCulture) + ", '"
                         + SqlText(noDeco.PressureGroup) + "', '" 
 			+ SqlText(noDeco.Time) + "', " 
 			+ PPCTableConnection.Bool2Int(noDeco.Limit) + ", "
@@ -200,13 +200,13 @@ namespace Selmerix.DiveTables.PocketPC
             {
                NoDeco noDeco = new NoDeco();
                XmlNode detail  = entryNode["row"];
-	       // Row and column must be integers, and depth a number in the current culture. The flags
+	       // Row and column must be integers, and depth a number such as "12.5". The flags
 	       // take "true" or "false" in any case; "1" throws.
 	       noDeco.Row = Int32.Parse(detail.InnerText);
                detail = entryNode["column"];
                noDeco.Column = Int32.Parse(detail.InnerText);
                detail = entryNode["depth"];
-               noDeco.Depth = Double.Parse(detail.InnerText);
+               noDeco.Depth = Double.Parse(detail.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
                detail = entryNode["pressure_group"];
                noDeco.PressureGroup = detail.InnerText;
                detail = entryNode["time"];

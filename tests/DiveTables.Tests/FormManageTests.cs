@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Selmerix.DiveTables.PocketPC;
 using Xunit;
@@ -41,6 +43,28 @@ namespace DiveTables.Tests
                 Assert.StartsWith("Not a dive table set", Find<Label>(manage, "labelMessage").Text);
                 Assert.Empty(Find<ListBox>(manage, "listBoxTables").Items);
                 Assert.Equal(0, Count("DiveTables_tab", 1));
+            }
+        }
+
+        [Fact]
+        public void ImportKeepsFractionalDepthWhereCommaIsDecimalSeparator()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (FormMain main = Show())
+                using (FormManage manage = new FormManage(main, 1))
+                {
+                    manage.ImportTable(Edit(File("Sample Air Table", false), "//entry/depth", "10.5"));
+
+                    Assert.Equal(4, Count("NoDeco_tab", 1));
+                    Assert.Equal(10.5, double.Parse(Value("SELECT depth FROM NoDeco_tab WHERE rowPos=1 AND colPos=1")));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
 

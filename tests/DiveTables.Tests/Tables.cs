@@ -78,11 +78,17 @@ namespace DiveTables.Tests
 
         public static int Count(string table, int tableId)
         {
-            System.Data.SqlServerCe.SqlCeDataReader reader = PPCTableConnection.RunQuery("SELECT count(*) FROM " + table + " WHERE tableId=" + tableId);
+            return int.Parse(Value("SELECT count(*) FROM " + table + " WHERE tableId=" + tableId));
+        }
+
+        // The first column of the first row that the query finds, as text.
+        public static string Value(string sql)
+        {
+            System.Data.SqlServerCe.SqlCeDataReader reader = PPCTableConnection.RunQuery(sql);
             reader.Read();
-            int count = reader.GetInt32(0);
+            string value = reader.GetString(0);
             reader.Close();
-            return count;
+            return value;
         }
     }
 }
