@@ -421,8 +421,7 @@ public class FormMain : System.Windows.Forms.Form
     }
 
     /// <summary>
-    /// Returns an empty string when the query fails or finds no row. Read's result is not checked,
-    /// so GetString throws and the catch handles it.
+    /// Returns an empty string when the query fails or finds no row.
     /// </summary>
     private string LoadTableName(int tableId) 
     {
@@ -435,9 +434,8 @@ public class FormMain : System.Windows.Forms.Form
 			
             System.Data.SqlServerCe.SqlCeDataReader reader = PPCTableConnection.RunQuery(strSQL);
 
-            reader.Read();
-
-            tableName = reader.GetString(0);
+            if (reader.Read())
+                tableName = reader.GetString(0);
             
             reader.Close();
         }
@@ -464,24 +462,23 @@ public class FormMain : System.Windows.Forms.Form
 			
             System.Data.SqlServerCe.SqlCeDataReader reader = PPCTableConnection.RunQuery(strSQL);
 			
-            reader.Read();
-			
             // The keys must match these lowercase strings exactly.
-            switch (strTable)
-            {
-                case "no deco":
-                    result = reader.GetBoolean(0);
-                    break;
-                case "surface interval":
-                    result = reader.GetBoolean(1);
-                    break;
-                case "repetitive":
-                    result = reader.GetBoolean(2);
-                    break;
-                case "deco":
-                    result = reader.GetBoolean(3);
-                    break;
-            }
+            if (reader.Read())
+                switch (strTable)
+                {
+                    case "no deco":
+                        result = reader.GetBoolean(0);
+                        break;
+                    case "surface interval":
+                        result = reader.GetBoolean(1);
+                        break;
+                    case "repetitive":
+                        result = reader.GetBoolean(2);
+                        break;
+                    case "deco":
+                        result = reader.GetBoolean(3);
+                        break;
+                }
 
             reader.Close();
         }
@@ -545,6 +542,7 @@ public class FormMain : System.Windows.Forms.Form
                     c1FlexGridNoDeco.Cols[i].Caption = reader["value"].ToString();
                 }
             }
+            reader.Close();
 
             strSQL = "SELECT position, value FROM noDecoRow_tab WHERE tableId=" + tableId;
 			
@@ -560,6 +558,7 @@ public class FormMain : System.Windows.Forms.Form
                     c1FlexGridNoDeco.Rows[j].Caption = reader["value"].ToString();
                 }
             }
+            reader.Close();
             
             strSQL = "SELECT rowPos, colPos, depth, pressure_group, time, limit, safetyStop, none FROM NoDeco_tab WHERE tableId=" + tableId + " ORDER BY rowPos, colPos";
 			
@@ -587,6 +586,7 @@ public class FormMain : System.Windows.Forms.Form
                 n = new NoDeco(row, col, depth, pg, time, limit, safetyStop, none);
                 noDecoArray.Add(n);
             }
+            reader.Close();
         }
         catch(Exception ex) 
         {
@@ -621,6 +621,7 @@ public class FormMain : System.Windows.Forms.Form
                     c1FlexGridSI.Cols[i].Caption = reader.GetString(1);
                 }
             }
+            reader.Close();
 
             strSQL = "SELECT position, value FROM SIRow_tab WHERE tableId=" + tableId;
 			
@@ -635,6 +636,7 @@ public class FormMain : System.Windows.Forms.Form
                     c1FlexGridSI.Rows[j].Caption = reader.GetString(1);
                 }
             }
+            reader.Close();
             
             strSQL = "SELECT rowPos, colPos, start_pg, end_pg, s_time_hrs, s_time_mins, e_time_hrs, e_time_mins FROM SI_tab WHERE tableId=" + tableId + " ORDER BY rowPos, colPos";
 			
@@ -678,6 +680,7 @@ public class FormMain : System.Windows.Forms.Form
                 c1FlexGridSI.SetCellStyle(row, col, csData);
 
             }
+            reader.Close();
         }
         catch(Exception ex) 
         {
@@ -716,6 +719,7 @@ public class FormMain : System.Windows.Forms.Form
                     c1FlexGridRD.Cols[i].Caption = reader.GetString(1);
                 }
             }
+            reader.Close();
 
             strSQL = "SELECT position, value FROM RDRow_tab WHERE tableId=" + tableId;
 			
@@ -729,6 +733,7 @@ public class FormMain : System.Windows.Forms.Form
                     c1FlexGridRD.Rows[j].Caption = reader.GetString(1);
                 }
             }
+            reader.Close();
             
             strSQL = "SELECT rowPos, colPos, time FROM RD_tab WHERE tableId=" + tableId + " ORDER BY rowPos, colPos";
 			
@@ -755,6 +760,7 @@ public class FormMain : System.Windows.Forms.Form
 
                 RDArray.Add(r);
             }
+            reader.Close();
         }
         catch(Exception ex) 
         {
@@ -911,6 +917,7 @@ public class FormMain : System.Windows.Forms.Form
                     c1FlexGridDeco.Cols[i].Caption = reader.GetString(1);
                 }
             }
+            reader.Close();
 
             strSQL = "SELECT position, value, rg FROM decoRow_tab WHERE tableId=" + tableId + " AND depth=" + strD;
 			
@@ -935,6 +942,7 @@ public class FormMain : System.Windows.Forms.Form
                     c1FlexGridDeco.SetCellStyle(j, i-1, csData);
                 }
             }
+            reader.Close();
             
             strSQL = "SELECT rowPos, colPos, time, stop, stopTime FROM deco_tab WHERE " + 
                      " tableId=" + tableId + " AND depth=" + strD + " ORDER BY rowPos, colPos";
@@ -970,6 +978,7 @@ public class FormMain : System.Windows.Forms.Form
                 d.StopTime = stopTime.ToString();
                 DecoArray.Add( d );
             }
+            reader.Close();
         }
         catch(Exception ex) 
         {
