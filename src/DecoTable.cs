@@ -158,8 +158,8 @@ namespace Selmerix.DiveTables.PocketPC
       }
 
       /// <summary>
-      /// Depths are saved last. Each step catches its own errors, so one failing list does not stop
-      /// the others.
+      /// Depths are saved last. A failing step passes its error on, so the steps after it are not
+      /// run.
       /// </summary>
       public void saveTable(int tableId)
       {
@@ -170,8 +170,8 @@ namespace Selmerix.DiveTables.PocketPC
       }
 
       /// <summary>
-      /// The first failing insert ends the loop. Earlier inserts stay, later ones are skipped, and
-      /// only a console line reports it.
+      /// The first failing insert ends the loop. Its error is written to the console and passed on
+      /// to the caller.
       /// </summary>
       private void SaveColumns(int tableId)
       {
@@ -189,6 +189,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
             Console.WriteLine("Error: {0}", e.ToString());
+            throw;
          }
       }
 
@@ -208,6 +209,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
             Console.WriteLine("Error: {0}", e.ToString());
+            throw;
          }
       }
 
@@ -229,6 +231,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
             Console.WriteLine("Error: {0}", e.ToString());
+            throw;
          }
       }
 
@@ -246,6 +249,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
             Console.WriteLine("Error: {0}", e.ToString());
+            throw;
          }
       }
 

@@ -106,7 +106,7 @@ namespace Selmerix.DiveTables.PocketPC
 			}
 		}
 
-		public void saveTable()
+		public bool saveTable()
 		{
 			int tableId = getNextTableId();
 
@@ -134,29 +134,32 @@ namespace Selmerix.DiveTables.PocketPC
 					PPCTableConnection.RunStatement(strSQL);
 				}
 
+				if (m_noDeco)
+				{
+					m_noDecoTable.saveTable(tableId);
+				}
+
+				if (m_si)
+				{
+					m_SurfaceIntervalTable.saveTable(tableId);
+				}
+				if (m_repetitive)
+				{
+					m_RepetitiveDiveTable.saveTable(tableId);
+				}
+				if (m_deco)
+				{
+					m_DecoTable.saveTable(tableId);
+				}
 			} 
             catch(System.Exception e) 
 			{
 				System.Console.WriteLine("Error: {0}", e.ToString());
+				// Nothing of a table set that failed is kept.
+				DeleteTable(tableId);
+				return false;
 			}
-
-			if (m_noDeco)
-			{
-				m_noDecoTable.saveTable(tableId);
-			}
-
-			if (m_si)
-			{
-				m_SurfaceIntervalTable.saveTable(tableId);
-			}
-			if (m_repetitive)
-			{
-				m_RepetitiveDiveTable.saveTable(tableId);
-			}
-			if (m_deco)
-			{
-				m_DecoTable.saveTable(tableId);
-			}
+			return true;
 		}
 
 

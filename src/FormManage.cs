@@ -144,8 +144,8 @@ public class FormManage : System.Windows.Forms.Form
     }
 
     /// <summary>
-    /// Reads a table set from an XML file and saves it. A file that cannot be read saves
-    /// nothing and is reported in labelMessage.
+    /// Reads a table set from an XML file and saves it. A file that cannot be read or saved
+    /// saves nothing and is reported in labelMessage.
     /// </summary>
     public void ImportTable(string fileName)
     {
@@ -161,7 +161,11 @@ public class FormManage : System.Windows.Forms.Form
             return;
         }
 
-        diveTable.saveTable();
+        if (!diveTable.saveTable())
+        {
+            labelMessage.Text = "Not saved: " + diveTable.Name;
+            return;
+        }
         labelMessage.Text = "Imported " + diveTable.Name;
         LoadTableList();
     }

@@ -46,8 +46,8 @@ namespace Selmerix.DiveTables.PocketPC
       }
 
       /// <summary>
-      /// Each step catches and logs its own errors, so a failure among the columns does not stop
-      /// rows or items from being saved.
+      /// Each step logs its own errors and passes them on, so a failure among the columns stops
+      /// rows and items from being saved.
       /// </summary>
       public void saveTable(int tableId)
       {
@@ -57,8 +57,8 @@ namespace Selmerix.DiveTables.PocketPC
       }
 
       /// <summary>
-      /// The first failing insert ends the loop. Earlier inserts stay, the rest of the list is
-      /// skipped, and only a console line reports it.
+      /// The first failing insert ends the loop. Its error is written to the console and passed on
+      /// to the caller.
       /// </summary>
       private void SaveColumns(int tableId)
       {
@@ -74,6 +74,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
             Console.WriteLine("Error: {0}", e.ToString());
+            throw;
          }
       }
 
@@ -91,6 +92,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
             Console.WriteLine("Error: {0}", e.ToString());
+            throw;
          }
       }
 
@@ -122,6 +124,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
               Console.WriteLine("Error: {0}", e.ToString());
+              throw;
          }
       }
 

@@ -178,8 +178,8 @@ namespace Selmerix.DiveTables.PocketPC
         }
 
       /// <summary>
-      /// Each step catches its own errors, so columns, rows and items are each attempted regardless
-      /// of the others.
+      /// Each step logs its own errors and passes them on, so a failing step stops the ones after
+      /// it.
       /// </summary>
       public void saveTable(int tableId)
       {
@@ -189,8 +189,8 @@ namespace Selmerix.DiveTables.PocketPC
       }
 
       /// <summary>
-      /// The first failing insert ends the loop. Earlier inserts stay, later ones are skipped, and
-      /// only a console line reports it.
+      /// The first failing insert ends the loop. Its error is written to the console and passed on
+      /// to the caller.
       /// </summary>
       private void SaveColumns(int tableId)
       {
@@ -206,6 +206,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
             Console.WriteLine("Error: {0}", e.ToString());
+            throw;
          }
       }
 
@@ -223,6 +224,7 @@ namespace Selmerix.DiveTables.PocketPC
          catch (Exception e)
          {
             Console.WriteLine("Error: {0}", e.ToString());
+            throw;
          }
       }
 
@@ -243,6 +245,7 @@ namespace Selmerix.DiveTables.PocketPC
             catch (Exception e)
             {
                 Console.WriteLine("Error: {0}", e.ToString());
+                throw;
             }
         }
 

@@ -128,6 +128,7 @@ namespace Selmerix.DiveTables.PocketPC
 				catch(System.Exception e)
 				{
 					Console.WriteLine("Error: {0}", e.ToString());
+					throw;
 				}
 		}
 
@@ -144,6 +145,7 @@ namespace Selmerix.DiveTables.PocketPC
 				catch(System.Exception e)
 				{
 					Console.WriteLine("Error: {0}", e.ToString());
+					throw;
 				}
 		}
 
@@ -178,6 +180,7 @@ namespace Selmerix.DiveTables.PocketPC
 				catch(System.Exception e)
 				{
 					Console.WriteLine("Error: {0}", e.ToString());
+					throw;
 				}
 		}
 	}

@@ -46,6 +46,24 @@ namespace DiveTables.Tests
             }
         }
 
+        [Theory]
+        [InlineData("//table[name='No decompression limits']/columns/column[2]/pos")]
+        [InlineData("//table[name='Repetitive Dive Table']/rows/row[2]/pos")]
+        [InlineData("//part[depth=21]/entries/entry/time")]
+        public void ImportOfSetThatCannotBeSavedSavesNothing(string xpath)
+        {
+            using (FormMain main = Show())
+            using (FormManage manage = new FormManage(main, 1))
+            {
+                manage.ImportTable(Edit(File("Sample Air Table", true), xpath, "second"));
+
+                Assert.Equal("Not saved: Sample Air Table", Find<Label>(manage, "labelMessage").Text);
+                Assert.Empty(Find<ListBox>(manage, "listBoxTables").Items);
+                foreach (string table in tables)
+                    Assert.Equal(0, Count(table, 1));
+            }
+        }
+
         [Fact]
         public void ImportKeepsFractionalDepthWhereCommaIsDecimalSeparator()
         {
