@@ -198,6 +198,9 @@ namespace Selmerix.DiveTables.PocketPC
 			m_technical.MixO2 = xmlTableNode.InnerText;
 			xmlTableNode = xmlMixNode["nitrogen"];
 			m_technical.MixN2 = xmlTableNode.InnerText;
+			xmlTableNode = xmlMixNode["helium"];
+			if (xmlTableNode != null)
+				m_technical.MixHe = xmlTableNode.InnerText;
 		}
 
 		private void importDetails(XmlNode xmlTableSetNode)

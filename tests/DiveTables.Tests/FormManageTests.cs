@@ -87,6 +87,21 @@ namespace DiveTables.Tests
         }
 
         [Fact]
+        public void ImportSavesTechnicalMix()
+        {
+            string file = File("Trimix Table", false);
+            System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("<type>recreational</type>",
+                "<type>technical</type><technical><type>trimix</type><mix><oxygen>21</oxygen><nitrogen>44</nitrogen><helium>35</helium></mix></technical>"));
+            using (FormMain main = Show())
+            using (FormManage manage = new FormManage(main, 1))
+            {
+                manage.ImportTable(file);
+
+                Assert.Equal("35", Value("SELECT MixH2 FROM Technical_tab WHERE tableId=1"));
+            }
+        }
+
+        [Fact]
         public void UseShowsChosenTableInMainWindow()
         {
             SaveCurrent(File("Sample Air Table", true), 1);
