@@ -173,7 +173,7 @@ namespace Selmerix.DiveTables.PocketPC
 				query = "SELECT max(tableId) from DiveTables_tab";
 				SqlCeDataReader oDr = PPCTableConnection.RunQuery(query);
 				oDr.Read();
-				id = (int)oDr.GetInt64(0);
+				id = PPCTableConnection.getInt(oDr, 0);
 				oDr.Close();
 
 				id = id + 1;
@@ -205,7 +205,7 @@ namespace Selmerix.DiveTables.PocketPC
 
 		private void importDetails(XmlNode xmlTableSetNode)
 		{
-			m_deco = false;
+			m_noDeco = false;
 			m_si = false;
 			m_repetitive = false;
 			m_deco  = false;

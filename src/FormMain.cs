@@ -344,6 +344,7 @@ public class FormMain : System.Windows.Forms.Form
         Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
         FormAbout formResults = new FormAbout(this);  // passes the "calling" form to the called form
         formResults.ShowDialog();
+        formResults.Dispose();
     }
 
     public void LoadTables()
@@ -811,6 +812,7 @@ public class FormMain : System.Windows.Forms.Form
         // FormManage receives this form and the current tableId.
         FormManage formResults = new FormManage(this, tableId);  // passes the "calling" form to the called form
         formResults.ShowDialog();
+        formResults.Dispose();
     }
 
     private void tabPageDeco_Click(object sender, System.EventArgs e)
