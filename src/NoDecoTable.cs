@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Globalization;
-using Selmerix.DiveTables.PocketPC;
 
 namespace Selmerix.DiveTables.PocketPC
 {
