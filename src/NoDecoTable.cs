@@ -64,9 +64,9 @@ namespace Selmerix.DiveTables.PocketPC
          try
          {
             string sql;
-            foreach (NoDecoColumn repDiveColumn in noDecoColumns)
+            foreach (NoDecoColumn noDecoColumn in noDecoColumns)
             {
-              sql = "INSERT INTO noDecoColumn_tab VALUES(" + tableId + ", " + SqlNumber(repDiveColumn.Pos) + ", '" + SqlText(repDiveColumn.Value) + "')";
+              sql = "INSERT INTO noDecoColumn_tab VALUES(" + tableId + ", " + SqlNumber(noDecoColumn.Pos) + ", '" + SqlText(noDecoColumn.Value) + "')";
               PPCTableConnection.RunStatement(sql);
             }
          }
