@@ -342,9 +342,9 @@ public class FormMain : System.Windows.Forms.Form
     private void menuItemAbout_Click(object sender, System.EventArgs e)
     {
         Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
-        FormAbout formResults = new FormAbout(this);  // passes the "calling" form to the called form
-        formResults.ShowDialog();
-        formResults.Dispose();
+        FormAbout formAbout = new FormAbout(this);  // passes the "calling" form to the called form
+        formAbout.ShowDialog();
+        formAbout.Dispose();
     }
 
     public void LoadTables()
@@ -810,9 +810,9 @@ public class FormMain : System.Windows.Forms.Form
     {
         Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
         // FormManage receives this form and the current tableId.
-        FormManage formResults = new FormManage(this, tableId);  // passes the "calling" form to the called form
-        formResults.ShowDialog();
-        formResults.Dispose();
+        FormManage formManage = new FormManage(this, tableId);  // passes the "calling" form to the called form
+        formManage.ShowDialog();
+        formManage.Dispose();
     }
 
     private void tabPageDeco_Click(object sender, System.EventArgs e)
