@@ -581,7 +581,7 @@ public class FormMain : System.Windows.Forms.Form
                 none = Convert.ToBoolean(reader["none"]);
 
                 // The cell shows only the time. The other fields are kept in noDecoArray.
-                c1FlexGridNoDeco[row, col] = time.ToString();
+                c1FlexGridNoDeco[row, col] = time;
                 c1FlexGridNoDeco.SetCellStyle(row, col, csData);
 
                 n = new NoDeco(row, col, depth, pg, time, limit, safetyStop, none);
@@ -677,7 +677,7 @@ public class FormMain : System.Windows.Forms.Form
                 } else {
                     strTime = s_time_hrs + ":" + s_time_mins;
                 }
-                c1FlexGridSI[row, col] = strTime.ToString();
+                c1FlexGridSI[row, col] = strTime;
                 c1FlexGridSI.SetCellStyle(row, col, csData);
 
             }
@@ -890,8 +890,6 @@ public class FormMain : System.Windows.Forms.Form
         C1.Win.C1FlexGrid.CellStyle csData = c1FlexGridDeco.Styles.Add("Data");
         csData.BackColor = Color.White;
         csData.ForeColor = Color.Black;
-        
-        strD = comboBoxDepth.Text;
         
         try 
         {
