@@ -270,8 +270,6 @@ public class FormMain : System.Windows.Forms.Form
     private ArrayList RDArray;
     private ArrayList DecoArray;
 
-    private C1.Win.C1FlexGrid.CellStyle csData;
-
     public System.Windows.Forms.TabPage decoTab;
     
     /// <summary> 
