@@ -10,7 +10,7 @@ using System.Windows.Forms;
 /// </summary>
 public class FormAbout : System.Windows.Forms.Form
 {
-    #region "TakeOff Generated Code"
+    #region Windows Form Designer generated code
     private System.Windows.Forms.MainMenu mainMenu1;
     private System.Windows.Forms.MenuItem menuItemDone;
     private System.Windows.Forms.Label labelTitle;

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 /// </summary>
 public class FormMain : System.Windows.Forms.Form
 {
-    #region "TakeOff Generated Code"
+    #region Windows Form Designer generated code
     private System.ComponentModel.IContainer components;
     private System.Windows.Forms.MainMenu mainMenu1;
     private System.Windows.Forms.MenuItem menuItemManage;

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 /// </summary>
 public class FormSplashScreen : System.Windows.Forms.Form
 {
-    #region "TakeOff Generated Code"
+    #region Windows Form Designer generated code
     private System.Windows.Forms.Label labelTitle;
     private System.Windows.Forms.Label labelLoading;
 
