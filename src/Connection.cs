@@ -125,8 +125,7 @@ namespace Selmerix.DiveTables.PocketPC
                 SqlCeCommand oCmd = myconn.CreateCommand();
 
                 oCmd.CommandText = strSQL;
-                SqlCeDataReader reader = oCmd.ExecuteReader();
-				return reader;
+                return oCmd.ExecuteReader();
 			} 
             catch(System.Exception e) 
 			{
@@ -175,8 +174,7 @@ namespace Selmerix.DiveTables.PocketPC
 		{
 			if (!aReader.IsDBNull(pos))
 			{
-				DateTime ft = aReader.GetDateTime(pos);
-				return ft;
+				return aReader.GetDateTime(pos);
 			}
 			else
 			{
