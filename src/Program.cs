@@ -43,7 +43,7 @@ namespace Selmerix.DiveTables.PocketPC
 			{
 				string path;
 
-				path = Assembly.GetExecutingAssembly().GetName().CodeBase.ToString();
+				path = Assembly.GetExecutingAssembly().GetName().CodeBase;
 				path = path.Substring(0, path.LastIndexOf("\\") + 1);
 
 				return path;
