@@ -1,7 +1,7 @@
 namespace Selmerix.DiveAssistant.PocketPC
 {
     /// <summary>
-    /// Row heading. Both Pos and Value must be numeric text when saved.
+    /// Row heading. Pos must be numeric text when saved; Value is saved quoted.
     /// </summary>
     public class RepetitiveDiveRow
     {
